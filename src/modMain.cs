@@ -49,9 +49,15 @@ namespace DBF2CSV
                 {
                     for (int column = 0; column <= table.Columns.Count - 1; column++)
                     {
-                        // A DBNull value appends nothing, so a null field becomes an empty field
-                        // between separators.
-                        output.Append(table.Rows[row][column]);
+                        // A DBNull value gives an empty string, so a null field becomes an empty
+                        // field between separators. A field holding the separator, a quote or a
+                        // line break is quoted, its quotes doubled.
+                        string field = table.Rows[row][column].ToString();
+                        if (field.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) >= 0)
+                        {
+                            field = "\"" + field.Replace("\"", "\"\"") + "\"";
+                        }
+                        output.Append(field);
                         if (column < table.Columns.Count - 1)
                         {
                             output.Append(";");
