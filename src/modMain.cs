@@ -76,8 +76,7 @@ namespace DBF2CSV
             }
             catch (Exception ex)
             {
-                Exception m = ex;
-                Interaction.MsgBox(m.Message);
+                Interaction.MsgBox(ex.Message);
             }
         }
     }
